@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Marker attribute; the constructor takes a type but stores nothing.
+/// </summary>
+public sealed class MonoPInvokeCallbackAttribute : System.Attribute {
+    public MonoPInvokeCallbackAttribute(Type type) { }
+}
