@@ -70,10 +70,10 @@ public class Play {
         game.cloudSpawner.rateSpawn = 4;
         game.cloudSpawner.clouds = Enumerable.Range(2, 3).Select(width => Prefab<Enemy>("cloud", 0, width, 1.5f, false, 2)).ToArray();
 
-        // In the order of EnemySpawner's constants; road obstacles are cleared by a jump, the bird only
-        // hits a jumping truck, the truck drives through the tunnel.
+        // In the order of EnemySpawner's constants; road obstacles are cleared by a jump, the bird and the
+        // tunnel's top only hit a jumping truck.
         game.enemyspawner = Make("enemies", null, false).AddComponent<EnemySpawner>();
-        GameObject tunnel = Prefab<Enemy>("tunnel", -1.5f, 4, 3, false);
+        GameObject tunnel = Prefab<Enemy>("tunnel", -0.5f, 4, 2, true);
         tunnel.tag = "TUNNEL";
         GameObject decoration = Prefab<DecorationObject>("decoration", -2, 1, 1, false);
         decoration.GetComponent<DecorationObject>().images = Enumerable.Range(1, 5).Select(i => new Sprite { size = new Vector2(1, i * 0.4f) }).ToArray();

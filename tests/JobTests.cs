@@ -24,7 +24,6 @@ public class JobTests {
         this.play = new Play(level, DataManager.GAMETYPE_INFINITY);
     }
 
-    // Keeps the truck out of the obstacles' way.
     private void Dodge() => this.game.miniTruck_GO.GetComponent<BoxCollider2D>().offset = new Vector2(0, 100);
 
     private static float Offset(GameObject background) => background.GetComponent<MeshRenderer>().material.mainTextureOffset.x;
@@ -74,13 +73,6 @@ public class JobTests {
         this.play.Command("resume");
         this.play.Command("wait 0.2");
         Assert.Equal(ROAD, this.truckY);
-
-        // Time runs again after the crash only to show that the tap started no jump.
-        this.play.Command("wait 20");
-        this.play.Command("tap");
-        Time.timeScale = 1;
-        this.play.Command("wait 0.2");
-        Assert.Equal(ROAD, this.truckY);
     }
 
     [Fact]
@@ -103,7 +95,7 @@ public class JobTests {
         this.Dodge();
         float x = DataManager.InitialSpawnerXPosition.x, last = 0, gap = DataManager.GetRateSpawn();
         HashSet<GameObject> known = new(Engine.scene);
-        List<GameObject> spawned = new();
+        Dictionary<GameObject, float> spawned = new();
         for (int frame = 1; frame < 3600; frame++) {
             this.play.Wait(Play.FRAME);
             foreach (GameObject obj in Engine.scene.Where(obj => obj.name != "cloud" && known.Add(obj)).ToList()) {
@@ -115,12 +107,13 @@ public class JobTests {
                     gap = obj.name == "tunnel" ? DataManager.GetRateSpawnForLargeObject() : DataManager.GetRateSpawn();
                     last = frame * Play.FRAME;
                 }
-                spawned.Add(obj);
+                spawned.Add(obj, obj.transform.position.x);
             }
         }
         this.play.Wait(Play.FRAME);
-        Assert.Equal(8, spawned.Select(obj => obj.name).Distinct().Count());
-        foreach (GameObject obj in spawned) {
+        Assert.Equal(8, spawned.Keys.Select(obj => obj.name).Distinct().Count());
+        foreach (GameObject obj in spawned.Keys) {
+            Assert.True(obj.transform.position.x < spawned[obj]);
             // Bird colour and car type are set; the decoration shows one of its images.
             Assert.InRange(obj.name == "bird" || obj.name == "car" ? obj.GetComponent<Animator>().GetInteger(obj.name == "bird" ? "color" : "Type") : 0, 0, 7);
             Assert.True(obj.name != "decoration" || obj.GetComponent<DecorationObject>().images.Contains(obj.GetComponent<SpriteRenderer>().sprite));
@@ -152,10 +145,12 @@ public class JobTests {
         Assert.Equal(score + " 1000", this.game.scoreText.text + " " + this.game.bestScoreText.text);
         Assert.Equal(1000, PlayerPrefs.GetInt("bestScore2", 0));
         Assert.Equal(new[] { "best " + score, "bronze 100" }, Social.reported);
+        // Time runs again only to show that the backgrounds stopped and a tap starts no jump.
         float floor = Offset(this.game.floor);
+        this.play.Command("tap");
         Time.timeScale = 1;
         this.play.Wait(0.5f);
-        Assert.Equal(floor, Offset(this.game.floor));
+        Assert.True(Offset(this.game.floor) == floor && this.truckY == ROAD);
 
         this.Start(2);
         this.play.Command("wait 20");
