@@ -23,7 +23,7 @@ public class CloudsSpawner : MonoBehaviour {
         // Only indices 0 to 2 are drawn; clouds needs at least three prefabs.
         this.cloudNumber = UnityEngine.Random.Range (0, 3);
 
-        GameObject obj = Instantiate (this.clouds [this.cloudNumber]) as GameObject;
+        GameObject obj = Instantiate (this.clouds [this.cloudNumber]);
         // Spawner x, random height from 1 to 4, the prefab's own z.
         obj.transform.position = new Vector3 (transform.position.x, this.initialYPosition, obj.transform.position.z);
     }

@@ -71,7 +71,7 @@ public class EnemySpawner : MonoBehaviour {
         }
 
         // The enemies array order must match the index constants above.
-        obj = Instantiate (this.enemies [enemyNumber]) as GameObject;
+        obj = Instantiate (this.enemies [enemyNumber]);
         obj.transform.position = new Vector3 (transform.position.x, obj.transform.position.y, obj.transform.position.z);
         obj.GetComponent<Enemy>().SetSpeed(DataManager.GetSpeedLevel());
 
@@ -87,7 +87,7 @@ public class EnemySpawner : MonoBehaviour {
     }
 
     void CreateFakeEnemy(int type) {
-        GameObject obj = Instantiate (this.enemies [type]) as GameObject;
+        GameObject obj = Instantiate (this.enemies [type]);
         if (type == DECORATION_OBJECT) {
             // Starts three of its own sprite widths right of the spawner.
             obj.transform.position = new Vector3 (transform.position.x + (obj.GetComponent<SpriteRenderer>().bounds.size.x * 3), obj.transform.position.y, obj.transform.position.z);

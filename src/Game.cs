@@ -186,8 +186,7 @@ public class Game : MonoBehaviour {
 
         this.soundController.StopGameMusic ();
 
-        MoveBackground background = this.floor.GetComponentInChildren<MoveBackground> ();
-        background.StopMovement ();
+        this.floor.GetComponentInChildren<MoveBackground> ().StopMovement ();
 
         this.buildings.GetComponentInChildren<MoveBackground> ().StopMovement ();
         this.mountains.GetComponentInChildren<MoveBackground> ().StopMovement ();
