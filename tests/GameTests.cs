@@ -6,7 +6,7 @@ using Xunit;
 // Engine state is static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
     private const float ROAD = -3;
     private Play play;
 
